@@ -245,6 +245,7 @@ namespace Obrabex.Sdx.Creator
     class SdxCreatorApplicationContext : ApplicationContext
     {
         OpenContainerContext _openCtx;
+        readonly bool _deleteFile;
 
         public static void NewCreatorProcess()
         {
@@ -265,6 +266,7 @@ namespace Obrabex.Sdx.Creator
 
             // Do we have a system tray?
             CheckTrayIsRunning();
+            _deleteFile = cmdLine.DeleteFile;
 
             // Precedence is file list, then compose, then a single file, then an empty creator.
             // Each branch returns, so only one of them runs.
@@ -371,7 +373,7 @@ namespace Obrabex.Sdx.Creator
             }
             // OnMainFormClosed uses this latest context, so after a retry only the path of the
             // last attempt is considered for deletion.
-            _openCtx = new OpenContainerContext(containerPath, request);
+            _openCtx = new OpenContainerContext(containerPath, request) { ShouldDelete = _deleteFile };
 
             var worker = new OpenContainerProgressWorker();
             worker.Completed += OpenContainerWorkerComplete;
@@ -524,10 +526,11 @@ namespace Obrabex.Sdx.Creator
 
         private static void SignInUser(Action<object> postAction, string message)
         {
-            // The login form is shown modelessly and never becomes MainForm, so closing it does
-            // not end the message loop; postAction is what sets the next main form.
+            // The login form is shown modelessly and never becomes MainForm; postAction is what
+            // sets the next main form, and closing it without signing in ends the message loop.
             var login = new LoginForm();
             login.StartPosition = FormStartPosition.CenterScreen;
+            login.FormClosed += (o, a) => { if (!TrayServiceFactory.CreateService().Session.IsUserSignedIn()) Application.ExitThread(); };
 
             login.DoLogin += (o, a) =>
             {
@@ -643,10 +646,11 @@ namespace Obrabex.Sdx.Creator
                 catch (Exception ex)
                 {
                     ObrabexTasks.ShowTaskMessage(TaskDialogIcon.UserNotification, "Compose Failed", ex.Message, null, TaskDialogCommonButtons.Close, null, null, false, true);
+                    Application.ExitThread();
                 }
                 
-                // When fetching the reply URL fails, replyUrl stays null and no compose form
-                // opens.
+                // When fetching the reply URL fails, replyUrl stays null, no compose form opens
+                // and the application ends.
                 if (replyUrl != null)
                 {
                     MainForm = new SDXCompose(replyUrl) { Mode = ComposeFormMode.Compose };

@@ -1,0 +1,32 @@
+namespace Obrabex.Sdx.Creator.Properties {
+    
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("Obrabex.Sdx.Creator.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+        
+        internal static string PackageFileExtension {
+            get {
+                return ResourceManager.GetString("PackageFileExtension");
+            }
+        }
+        
+        internal static string ProjectFileExension {
+            get {
+                return ResourceManager.GetString("ProjectFileExension");
+            }
+        }
+    }
+}
