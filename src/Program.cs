@@ -391,6 +391,7 @@ namespace Obrabex.Sdx.Creator
             if (e.Cancelled)
             {
                 ExitThread();
+                return;
             }
 
             if (e.Error != null)
