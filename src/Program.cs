@@ -192,7 +192,7 @@ namespace Obrabex.Sdx.Creator
     /// </summary>
     class FileConflictResolver : Obrabex.Sdx.Project.IConflictResolver
     {
-        private const Project.FileConflictResult _cacheResult = default(Project.FileConflictResult);
+        private const Project.FileConflictResult _cacheResult = Project.FileConflictResult.Cache;
         public Obrabex.Sdx.Project.FileConflictResult LastOperationResult
         {
             get { return _cacheResult; }
