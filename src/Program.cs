@@ -447,7 +447,7 @@ namespace Obrabex.Sdx.Creator
                 {
                     // The handler's result is ignored here; this error always ends the
                     // application.
-                    var result = new OpenEnvelopeExceptionHandler(e.Error as OpenEnvelopeException).Handle();
+                    new OpenEnvelopeExceptionHandler(e.Error as OpenEnvelopeException).Handle();
                     this.ExitThread();
                     return;
                 }
@@ -455,7 +455,7 @@ namespace Obrabex.Sdx.Creator
                 // Container open failed
                 else if (e.Error is ContainerOpenException)
                 {
-                    var result = new ContainerOpenExceptionHandler(e.Error as ContainerOpenException).Handle();
+                    new ContainerOpenExceptionHandler(e.Error as ContainerOpenException).Handle();
                     this.ExitThread();
                     return;
                 }
